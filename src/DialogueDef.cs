@@ -1,0 +1,6 @@
+public class DialogueDef
+{
+	public string from;
+	public string message;
+	public float delay;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameNotif
+{
+	public string message;
+	public GameObject screenObj;
+}

@@ -1,0 +1,8 @@
+public enum StartScreenState
+{
+	Main,
+	Puzzle,
+	Arcade,
+	Settings,
+	About
+}
