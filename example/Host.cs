@@ -10,6 +10,8 @@ using UnityEngine.UI;
 public static class Host
 {
 	public const float FrameTime = 0.02f;
+	/// <summary>The start scene's API setting: the stand-in API server on this machine.</summary>
+	public static string apiDomain = "127.0.0.1:8642";
 	public static string scene;
 
 	public static void Main(string[] args)
@@ -163,6 +165,7 @@ public static class Host
 	{
 		var c = Add<StartSceneController>("StartScene");
 		GameObject s = c.gameObject;
+		s.AddComponent<WApi>().apiDomain = apiDomain;
 		c.click = Clip("click");
 		c.wMain = Go("wMain");
 		c.wPuzzles = Go("wPuzzles");

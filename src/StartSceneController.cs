@@ -17,6 +17,7 @@ public class StartSceneController : BaseSceneController
 	void Start () 
     {
 		sState = StartScreenState.Main;
+		GetComponent<WApi>().checkForUpdates("bae", checkForUpdateCallback);
 	}
 
 	/// <summary>
