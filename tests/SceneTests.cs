@@ -14,6 +14,7 @@ public class SceneTests : EngineTest
 
 	static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 	static string Text(string name) { return Get<tk2dTextMesh>(name).text; }
+	static string[] ArcadeChoices() { return new[] { Text("ArcadeCount"), Text("ArcadeDiff"), Text("ArcadeLen") }; }
 	static string[] ShownWindows() { return new[] { "wMain", "wPuzzles", "wArcade", "wSettings", "wAbout" }.Where(w => GameObject.Find(w) != null).ToArray(); }
 	static bool Sent(string eventId, float? value = null)
 	{
@@ -104,9 +105,9 @@ public class SceneTests : EngineTest
 		GameData.setLastArcadeLength(2);
 		Host.Load("start");
 		Do("click BtnArcade");
-		Assert.Equal(new[] { "6", "Insane", "Endless" }, new[] { Text("ArcadeCount"), Text("ArcadeDiff"), Text("ArcadeLen") });
+		Assert.Equal(new[] { "6", "Insane", "Endless" }, ArcadeChoices());
 		Do("click BtnBallsForward", "click BtnDifficultyForward", "click BtnLengthForward");
-		Assert.Equal(new[] { "8", "Easy", "Short" }, new[] { Text("ArcadeCount"), Text("ArcadeDiff"), Text("ArcadeLen") });
+		Assert.Equal(new[] { "8", "Easy", "Short" }, ArcadeChoices());
 		Do("click BtnPlay");
 		Assert.Equal("arcade:8:0:0", WStatic.getNextParams());
 		Assert.True(Sent("arcade:8:0:0"));
@@ -120,9 +121,9 @@ public class SceneTests : EngineTest
 	{
 		Host.Load("start");
 		Do("click BtnArcade");
-		Assert.Equal(new[] { "4", "Medium", "Short" }, new[] { Text("ArcadeCount"), Text("ArcadeDiff"), Text("ArcadeLen") });
+		Assert.Equal(new[] { "4", "Medium", "Short" }, ArcadeChoices());
 		Do("click BtnBallsBack", "click BtnDifficultyBack", "click BtnDifficultyBack", "click BtnLengthBack");
-		Assert.Equal(new[] { "8", "Insane", "Endless" }, new[] { Text("ArcadeCount"), Text("ArcadeDiff"), Text("ArcadeLen") });
+		Assert.Equal(new[] { "8", "Insane", "Endless" }, ArcadeChoices());
 	}
 
 	[Fact]
