@@ -110,6 +110,7 @@ public class CutsceneSceneController : MonoBehaviour {
 	
 	//button callbacks
 	void OnClickContinue() {
+		StopAllCoroutines();
 		nextDialogue();
 	}
 	

@@ -174,6 +174,8 @@ namespace UnityEngine
 			if (Engine.Step(r))
 				Engine.routines.Add(r);
 		}
+
+		public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
 	}
 
 	/// <summary>The host's side of the engine: the scene's objects, frames, keys and the console.</summary>
@@ -265,7 +267,7 @@ namespace UnityEngine
 			foreach (Rigidbody2D body in Live<Rigidbody2D>())
 				body.Step(dt);
 			foreach (Routine r in running)
-				if (!r.owner || !r.owner.gameObject.activeInHierarchy || (now >= r.wake && !Step(r)))
+				if (routines.Contains(r) && (!r.owner || !r.owner.gameObject.activeInHierarchy || (now >= r.wake && !Step(r))))
 					routines.Remove(r);
 			foreach (Object o in doomed.ToArray())
 				Kill(o);

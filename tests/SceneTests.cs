@@ -204,6 +204,8 @@ public class SceneTests : EngineTest
 		GameObject second = Assert.Single(Active("BubbleBlue(Clone)"));
 		Assert.Equal("audio: message sent", Engine.log.Last());
 		Assert.Equal(first.transform.localPosition.y - 50, second.transform.localPosition.y);
+		Do("wait 1.6");
+		Assert.Single(Active("BubbleGray(Clone)"));
 		Do("click BtnContinue");
 		Assert.Equal(2, Active("BubbleGray(Clone)").Count);
 		Do("click BtnContinue");
