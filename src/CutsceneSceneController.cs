@@ -75,8 +75,8 @@ public class CutsceneSceneController : MonoBehaviour {
 		for (int i=0; i < length; i++) {
 			DialogueDef msg;
 			msg = new DialogueDef();
-			msg.from = (string)root["messages"][i]["from"];
-			msg.message = (string)root["messages"][i]["message"];
+			msg.from = root["messages"][i]["from"];
+			msg.message = root["messages"][i]["message"];
 			msg.delay = root["messages"][i]["delay"].AsFloat;
 			
 			dialogues.Add(msg);

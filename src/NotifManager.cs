@@ -55,7 +55,7 @@ public class NotifManager : Singleton<NotifManager>
 				continue;
 			
 			//Get the sprite object
-			RectTransform rt = (RectTransform)notifs[i].screenObj.GetComponent<RectTransform>();
+			RectTransform rt = notifs[i].screenObj.GetComponent<RectTransform>();
 			
 			if(rt)
 			{
