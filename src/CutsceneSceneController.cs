@@ -73,8 +73,7 @@ public class CutsceneSceneController : MonoBehaviour {
 		int length = root["messages"].Count;
 		
 		for (int i=0; i < length; i++) {
-			DialogueDef msg;
-			msg = new DialogueDef();
+			DialogueDef msg = new DialogueDef();
 			msg.from = root["messages"][i]["from"];
 			msg.message = root["messages"][i]["message"];
 			msg.delay = root["messages"][i]["delay"].AsFloat;

@@ -32,7 +32,7 @@ public class LogoJazz : MonoBehaviour {
         // frame's step.
         if (quat.z >= rotLimit || quat.z <= -rotLimit)
         {
-            rotRight = rotRight ? false : true;
+            rotRight = !rotRight;
         }
 
         transform.rotation = quat;

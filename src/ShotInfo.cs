@@ -16,10 +16,8 @@ public struct ShotInfo {
 	/// </summary>
 	public override string ToString ()
 	{		
-		string dm = 
-			string.Format(
+		return string.Format(
 				"ShotInfo:\n matched:{0}\n dropped:{1}",ballsMatched,ballsDropped);
-		return dm;
 	}
 	
 }

@@ -24,8 +24,7 @@ public class wowEmoji : MonoBehaviour {
 		Vector3 pos = transform.position;
 		pos.z -= .1f;
 		transform.position = pos;
-		Vector2 popVel;
-		popVel = new Vector2 ();
+		Vector2 popVel = new Vector2 ();
 		popVel.x = 2 * Random.Range (-fallSpeed, fallSpeed);
 		// Upward push is 4 times a value in 1 to 6, so from 4 to 24.
 		popVel.y = fallSpeed*Random.Range(1, fallSpeed*1.5f);
