@@ -34,12 +34,12 @@ public class MatchedEffect : GameObj {
 	//test pop effect
 	public void PopEffect(ShotInfo shot, List<BaseBall> matched){
 		int bMatched = matched.Count;
-		List<Vector3> PositionLists = new List<Vector3>();
+		List<Vector3> positions = new List<Vector3>();
 		//pop balls 
 		for ( int i = 0 ; i < bMatched ; i++) {
 			BaseBall matchedBall = matched[i];
 			matchedBall.doPop();
-			PositionLists.Add(matchedBall.transform.position);
+			positions.Add(matchedBall.transform.position);
 		}
 		
 		//add emoji for each dropped
@@ -48,7 +48,7 @@ public class MatchedEffect : GameObj {
 			for ( int i = 0 ; i < bNotMatched ; i++) {
 				// Emoji start at a popped ball's position, so an empty matched list would throw
 				// here.
-				Vector3 randPos = PositionLists[Random.Range(0,PositionLists.Count)];
+				Vector3 randPos = positions[Random.Range(0,positions.Count)];
                
 				// Pulls the emoji one unit nearer the camera so it draws over the balls.
 				randPos.z--;

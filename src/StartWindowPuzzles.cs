@@ -31,16 +31,15 @@ public class StartWindowPuzzles : MonoBehaviour
 	// ui button method
 	void cmdLoadPuzzle(tk2dUIItem obj){
 		Transform parent = obj.transform.parent;
-		tk2dTextMesh objId = parent.Find("Name").GetComponent<tk2dTextMesh>();
+		tk2dTextMesh nameText = parent.Find("Name").GetComponent<tk2dTextMesh>();
 
-		string tmp = objId.text;
 		// Drops the first seven characters of the displayed name and uses the rest as the level
 		// id, so the name text must keep that fixed-length prefix.
-		string tmpsub = tmp.Substring (7);
+		string puzzleId = nameText.text.Substring (7);
 
 
-		GA.API.Design.NewEvent (string.Format("puzzle:id_{0}", tmpsub));
-		CutsceneSceneController.LoadPuzzle(tmpsub);
+		GA.API.Design.NewEvent (string.Format("puzzle:id_{0}", puzzleId));
+		CutsceneSceneController.LoadPuzzle(puzzleId);
 	}
 
 

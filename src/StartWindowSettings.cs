@@ -12,10 +12,10 @@ public class StartWindowSettings : MonoBehaviour
 	public tk2dUIToggleControl chkaim;
 	public tk2dTextMesh chkaimtxt;
 
-	AudioSource sfxSudio;
+	AudioSource sfxAudio;
 	// Use this for initialization
 	void Start () {
-		sfxSudio = tk2dUIAudioManager.Instance.GetComponent<AudioSource>();
+		sfxAudio = tk2dUIAudioManager.Instance.GetComponent<AudioSource>();
 
 		//Fill the UI
 		chksfx.OnToggle += cmdChkSfx;
@@ -23,7 +23,7 @@ public class StartWindowSettings : MonoBehaviour
 			chksfx.IsOn = false;
 			// Muting the UI audio manager's source is how sfx are silenced; music is only stored,
 			// not applied here.
-			sfxSudio.mute = true;
+			sfxAudio.mute = true;
 			chksfxtxt.text = "sfx: off";
 		}
 
@@ -66,7 +66,7 @@ public class StartWindowSettings : MonoBehaviour
 		
 		GameData.setSfx(chksfx.IsOn);
 
-		sfxSudio.mute = !chksfx.IsOn;
+		sfxAudio.mute = !chksfx.IsOn;
 		GA.API.Design.NewEvent("settings:toggle:sfx", chksfx.IsOn ? 1 : 0);
 	}
 	void cmdChkMusic(tk2dUIToggleButton obj){
