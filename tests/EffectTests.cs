@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The in-game parts, called as the game board calls them: J9 to J12.</summary>
+/// <summary>The in-game parts, called as the game board calls them.</summary>
 public class EffectTests : EngineTest
 {
 	readonly GameObject board = new GameObject("Balls");

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The scenes of the example host, driven with its commands as a user does: J1, J2, J4 to J8.</summary>
+/// <summary>The scenes of the example host, driven with its commands as a user does.</summary>
 public class SceneTests : EngineTest
 {
 	static void Do(params string[] commands)

@@ -7,7 +7,7 @@ using SimpleJSON;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The update check, J3, against a server that the test starts on 127.0.0.1.</summary>
+/// <summary>The update check against a server that the test starts on 127.0.0.1.</summary>
 public class UpdateCheckTests : EngineTest
 {
 	static int FreePort()
